@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using GeneXus.Application;
 using GeneXus.Data.NTier;
@@ -33,6 +34,21 @@ namespace GeneXus.Programs {
 			dsCouldAPP = (GeneXus.Data.IGxDataStore)context.GetDataStore("CouldAPP");
 			dsDefault = (GeneXus.Data.IGxDataStore)context.GetDataStore("Default");
 		}
+		/// <summary>
+		/// The start: recrearxmlcfecabid empresaId FEFechaAlta(yyyy-MM-dd) FECabId. Prints the
+		/// messages left for the user.
+		/// </summary>
+		public static int Main( string[] args )
+		{
+			recrearxmlcfecabid objrecrearxmlcfecabid = new recrearxmlcfecabid();
+			objrecrearxmlcfecabid.execute( long.Parse(args[0]), DateTime.ParseExact(args[1], "yyyy-MM-dd", CultureInfo.InvariantCulture), long.Parse(args[2])) ;
+			foreach ( string message in objrecrearxmlcfecabid.GX_msglist )
+			{
+				Console.WriteLine(message);
+			}
+			return 0;
+		}
+
 		public void release( )
 		{
 		}
@@ -571,6 +587,17 @@ namespace GeneXus.Programs {
 		private string[] P00BI2_A156FEXMLFirmadoSinSobre ;
 		private bool[] P00BI2_n156FEXMLFirmadoSinSobre ;
 		private Sdtcfe_dgi_gub_uyCFEDefType AV8cfe_dgi_gub_uyCFEDefType ;
+	}
+
+	public class recrearxmlcfecabid__default : DataStoreHelperBase
+	{
+		public override string[] getCursors( )
+		{
+			return new string[] {
+				"SELECT FECabId, FEFechaAlta, EmpresaId, FEIDDocTipoCFE, FEIDDocNro, FEIDDocSerie, FECabTmstFirma, FECAENA, FECAEDnro, FECAEHnro, FECAEFVD, FECAEEspecial, FECAECausalCAEEsp, FEHash, FEXMLFirmadoSinSobre FROM FEFactura WHERE EmpresaId = $1 and FEFechaAlta = $2 and FECabId = $3 ORDER BY EmpresaId, FEFechaAlta, FECabId LIMIT 1 FOR UPDATE"
+				,"UPDATE FEFactura SET FEHash=$1, FEXMLFirmadoSinSobre=$2  WHERE EmpresaId = $3 AND FEFechaAlta = $4 AND FECabId = $5"
+			};
+		}
 	}
 
 }
