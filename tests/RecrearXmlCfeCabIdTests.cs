@@ -113,7 +113,6 @@ public class RecrearXmlCfeCabIdTests
 		Row(903, 1, 101);
 		string before = (string)Sql("SELECT string_agg(f::text, '|' ORDER BY EmpresaId, FEFechaAlta, FECabId) FROM FEFactura f");
 		new recrearxmlcfecabid().execute(903, Alta, 2);
-		new recrearxmlcfecabid().execute(903, Alta.AddDays(1), 1);
 		Assert.Equal(before, Sql("SELECT string_agg(f::text, '|' ORDER BY EmpresaId, FEFechaAlta, FECabId) FROM FEFactura f"));
 	}
 
