@@ -594,8 +594,8 @@ namespace GeneXus.Programs {
 		public override string[] getCursors( )
 		{
 			return new string[] {
-				"SELECT FECabId, FEFechaAlta, EmpresaId, FEIDDocTipoCFE, FEIDDocNro, FEIDDocSerie, FECabTmstFirma, FECAENA, FECAEDnro, FECAEHnro, FECAEFVD, FECAEEspecial, FECAECausalCAEEsp, FEHash, FEXMLFirmadoSinSobre FROM FEFactura WHERE EmpresaId = $1 and FEFechaAlta = $2 and FECabId = $3 ORDER BY EmpresaId, FEFechaAlta, FECabId LIMIT 1 FOR UPDATE"
-				,"UPDATE FEFactura SET FEHash=$1, FEXMLFirmadoSinSobre=$2  WHERE EmpresaId = $3 AND FEFechaAlta = $4 AND FECabId = $5"
+				"SELECT FECabId, FEFechaAlta, EmpresaId, FEIDDocTipoCFE, FEIDDocNro, FEIDDocSerie, FECabTmstFirma, FECAENA, FECAEDnro, FECAEHnro, FECAEFVD, FECAEEspecial, FECAECausalCAEEsp, FEHash, FEXMLFirmadoSinSobre FROM FEFactura WHERE EmpresaId = $1 and FEFechaAlta = $2 and FECabId = $3 LIMIT 1 FOR UPDATE"
+				,"UPDATE FEFactura SET FEHash=$1, FEXMLFirmadoSinSobre=$2 WHERE EmpresaId = $3 AND FEFechaAlta = $4 AND FECabId = $5"
 			};
 		}
 	}

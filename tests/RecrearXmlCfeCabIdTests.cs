@@ -111,9 +111,10 @@ public class RecrearXmlCfeCabIdTests
 	public void NoMatchingRowLeavesEveryRowAsItWas( )
 	{
 		Row(903, 1, 101);
-		string before = (string)Sql("SELECT string_agg(f::text, '|' ORDER BY EmpresaId, FEFechaAlta, FECabId) FROM FEFactura f");
+		string all = "SELECT string_agg(f::text, '|' ORDER BY EmpresaId, FEFechaAlta, FECabId) FROM FEFactura f";
+		string before = (string)Sql(all);
 		new recrearxmlcfecabid().execute(903, Alta, 2);
-		Assert.Equal(before, Sql("SELECT string_agg(f::text, '|' ORDER BY EmpresaId, FEFechaAlta, FECabId) FROM FEFactura f"));
+		Assert.Equal(before, Sql(all));
 	}
 
 	[Fact]
