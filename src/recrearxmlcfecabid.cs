@@ -385,12 +385,13 @@ namespace GeneXus.Programs {
 				// instead of a null.
 				A231FEHash = StringUtil.Substring( AV49FEHash, 1, 6);
 				n231FEHash = false;
-				// A signing error only adds messages for the user. The hash and the save below
-				// still run with whatever signed content came back.
+				// A signing error adds messages for the user and leaves the loop, so the stored hash
+				// and signed content are kept; cleanup still runs.
 				if ( AV38error )
 				{
 					GX_msglist.addItem("FECABID = " + StringUtil.Str( (decimal)(A3FECabId), 15, 0));
 					GX_msglist.addItem(AV47FEError);
+					if (true) break;
 				}
 				GXt_char1 = AV82FIRMARDOCUMENTOSENTABLAEXTERNA;
 				new prcgetparm(context ).execute( "FIRMARDOCUMENTOSENTABLAEXTERNA", out  GXt_char1) ;

@@ -152,7 +152,7 @@ public class RecrearXmlCfeCabIdTests
 	}
 
 	[Fact]
-	public void SigningErrorsAreReportedAndTheRowStillSaved( )
+	public void SigningErrorsAreReportedAndTheStoredContentKept( )
 	{
 		foreach ( long empresa in new long[] { 906, 907 } )
 		{
@@ -161,8 +161,8 @@ public class RecrearXmlCfeCabIdTests
 			program.execute(empresa, Alta, 1);
 			Assert.Equal("FECABID = " + "1".PadLeft(15), program.GX_msglist[0]);
 			Assert.Contains("certificado", program.GX_msglist[1]);
-			Assert.Equal("", Column("FEHash", empresa, 1));
-			Assert.Equal("", Column("FEXMLFirmadoSinSobre", empresa, 1));
+			Assert.Equal("old", Column("FEHash", empresa, 1));
+			Assert.Equal("<old/>", Column("FEXMLFirmadoSinSobre", empresa, 1));
 		}
 	}
 }
