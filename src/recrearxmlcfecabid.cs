@@ -17,8 +17,8 @@ namespace GeneXus.Programs {
 		public recrearxmlcfecabid() {
 			context = new GxContext( );
 			DataStoreUtil.LoadDataStores( context);
-			dsCouldAPP = (GeneXus.Data.IGxDataStore)context.GetDataStore("CouldAPP");
-			dsDefault = (GeneXus.Data.IGxDataStore)context.GetDataStore("Default");
+			dsCouldAPP = context.GetDataStore("CouldAPP");
+			dsDefault = context.GetDataStore("Default");
 			IsMain = true;
 			context.SetDefaultTheme("Classic");
 		}
@@ -31,8 +31,8 @@ namespace GeneXus.Programs {
 		{
 			this.context = context;
 			IsMain = false;
-			dsCouldAPP = (GeneXus.Data.IGxDataStore)context.GetDataStore("CouldAPP");
-			dsDefault = (GeneXus.Data.IGxDataStore)context.GetDataStore("Default");
+			dsCouldAPP = context.GetDataStore("CouldAPP");
+			dsDefault = context.GetDataStore("Default");
 		}
 		/// <summary>
 		/// The start: recrearxmlcfecabid empresaId FEFechaAlta(yyyy-MM-dd) FECabId. Prints the
@@ -389,7 +389,7 @@ namespace GeneXus.Programs {
 				// and signed content are kept; cleanup still runs.
 				if ( AV38error )
 				{
-					GX_msglist.addItem("FECABID = " + StringUtil.Str( (decimal)(A3FECabId), 15, 0));
+					GX_msglist.addItem("FECABID = " + StringUtil.Str( A3FECabId, 15, 0));
 					GX_msglist.addItem(AV47FEError);
 					if (true) break;
 				}
@@ -480,12 +480,12 @@ namespace GeneXus.Programs {
 			P00BI2_n156FEXMLFirmadoSinSobre = new bool[] {false} ;
 			A2FEFechaAlta = DateTime.MinValue;
 			A5FEIDDocSerie = "";
-			A102FECabTmstFirma = (DateTime)(DateTime.MinValue);
+			A102FECabTmstFirma = DateTime.MinValue;
 			A109FECAEFVD = DateTime.MinValue;
 			A231FEHash = "";
 			A156FEXMLFirmadoSinSobre = "";
 			AV8cfe_dgi_gub_uyCFEDefType = new Sdtcfe_dgi_gub_uyCFEDefType(context);
-			GXt_dtime2 = (DateTime)(DateTime.MinValue);
+			GXt_dtime2 = DateTime.MinValue;
 			AV74Xml = "";
 			AV76XMLFirmado = "";
 			AV20CertificadoThumbPrint = "";
