@@ -187,7 +187,6 @@ namespace GeneXus.Programs {
 					AV29efactura = true;
 					new facturabdaefactxml_old(context ).execute( AV31empresaId, AV48FEFechaAlta, AV43FECabId, out  AV8cfe_dgi_gub_uyCFEDefType) ;
 				}
-				GXt_char1 = "";
 				new prcgetparm(context ).execute( "CFEVer", out  GXt_char1) ;
 				// The version always comes from the "CFEVer" parameter, replacing whatever the
 				// builder set.
@@ -203,17 +202,14 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
 					// The time part is dropped before formatting, so only the date of the range's
 					// expiry is written.
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Etck.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					// A zero leaves the builder's value in place, so zero never overwrites these
 					// two fields.
@@ -231,15 +227,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -255,15 +248,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -279,15 +269,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eresg.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -303,15 +290,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Efact_exp.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -327,15 +311,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Erem_exp.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -351,15 +332,12 @@ namespace GeneXus.Programs {
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Nro = A6FEIDDocNro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Serie = StringUtil.Trim( A5FEIDDocSerie);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Encabezado.gxTpr_Iddoc.gxTpr_Tipocfe = A4FEIDDocTipoCFE;
-					GXt_char1 = "";
 					new prcfechahoraastring_old(context ).execute( A102FECabTmstFirma, out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Tmstfirma = StringUtil.Trim( GXt_char1);
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Caedata.gxTpr_Cae_id = A107FECAENA;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Caedata.gxTpr_Dnro = A105FECAEDnro;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Caedata.gxTpr_Hnro = A106FECAEHnro;
-					GXt_char1 = "";
-					GXt_dtime2 = DateTimeUtil.ResetTime( A109FECAEFVD);
-					new prcfechaastring(context ).execute( GXt_dtime2, out  GXt_char1) ;
+					new prcfechaastring(context ).execute( DateTimeUtil.ResetTime( A109FECAEFVD), out  GXt_char1) ;
 					AV8cfe_dgi_gub_uyCFEDefType.gxTpr_Eboleta.gxTpr_Caedata.gxTpr_Fecvenc = StringUtil.Trim( GXt_char1);
 					if ( ( A527FECAEEspecial != 0 ) )
 					{
@@ -377,9 +355,7 @@ namespace GeneXus.Programs {
 				// The stored signing time goes to the signer as well as into the document, so both
 				// carry the same moment.
 				new recrearfirmarxml(context).execute(  AV31empresaId,  AV74Xml,  "CFE",  true,  A102FECabTmstFirma, out  AV76XMLFirmado, out  AV20CertificadoThumbPrint, out  AV47FEError, out  AV38error) ;
-				GXt_char1 = AV49FEHash;
-				new prcobtenerdigitoshash(context ).execute( AV76XMLFirmado, out  GXt_char1) ;
-				AV49FEHash = GXt_char1;
+				new prcobtenerdigitoshash(context ).execute( AV76XMLFirmado, out  AV49FEHash) ;
 				// Only the first six characters of the hash are stored. For example, "A1B2C3D4E5"
 				// becomes "A1B2C3". The null flag is cleared so the update writes this value
 				// instead of a null.
@@ -393,9 +369,7 @@ namespace GeneXus.Programs {
 					GX_msglist.addItem(AV47FEError);
 					if (true) break;
 				}
-				GXt_char1 = AV82FIRMARDOCUMENTOSENTABLAEXTERNA;
-				new prcgetparm(context ).execute( "FIRMARDOCUMENTOSENTABLAEXTERNA", out  GXt_char1) ;
-				AV82FIRMARDOCUMENTOSENTABLAEXTERNA = GXt_char1;
+				new prcgetparm(context ).execute( "FIRMARDOCUMENTOSENTABLAEXTERNA", out  AV82FIRMARDOCUMENTOSENTABLAEXTERNA) ;
 				// The content is kept in this row unless the parameter is exactly "S". With "S" it
 				// goes to setxmlfirmadosinsobre, and A156FEXMLFirmadoSinSobre keeps the value read
 				// from the row, so the update below writes the old content back unchanged.
@@ -485,7 +459,6 @@ namespace GeneXus.Programs {
 			A231FEHash = "";
 			A156FEXMLFirmadoSinSobre = "";
 			AV8cfe_dgi_gub_uyCFEDefType = new Sdtcfe_dgi_gub_uyCFEDefType(context);
-			GXt_dtime2 = DateTime.MinValue;
 			AV74Xml = "";
 			AV76XMLFirmado = "";
 			AV20CertificadoThumbPrint = "";
@@ -524,7 +497,6 @@ namespace GeneXus.Programs {
 		private string scmdbuf ;
 		private string GXt_char1 ;
 		private DateTime A102FECabTmstFirma ;
-		private DateTime GXt_dtime2 ;
 		private DateTime AV48FEFechaAlta ;
 		private DateTime A2FEFechaAlta ;
 		private DateTime A109FECAEFVD ;
