@@ -92,7 +92,7 @@ namespace GeneXus.Programs {
 			}
 			catch ( Exception e )
 			{
-				// The exception is logged and then rethrown. On .NET Framework 4.5 an unhandled
+				// The exception is logged and then rethrown. On .NET an unhandled
 				// exception on a thread-pool thread ends the process.
 				GXUtil.SaveToEventLog( "Design", e);
 				throw;
